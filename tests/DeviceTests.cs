@@ -5,16 +5,6 @@ using Xunit;
 namespace velbetro.Tests {
 
 public class DeviceTests : Runtime {
-  public static uint Ip(uint a, uint b, uint c, uint d) {
-    return a << 24 | b << 16 | c << 8 | d;
-  }
-
-  // Camera 1 (GEV) is on loopback's subnet, camera 2 (GEV) is not, camera 3 is USB3 Vision.
-  protected IDevice Camera(string serial) {
-    api.FindAllDevices(0.1);
-    return api.GetDeviceBySerialNumber(serial);
-  }
-
   class Recorder : ICallbackEvent {
     public List<string> events = new List<string>();
     public List<EventMessage> logs = new List<EventMessage>();
