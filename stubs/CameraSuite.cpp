@@ -908,7 +908,7 @@ EXP int velbetro_IImageProcAPI_ExecuteAlgorithm(Img* a, Algo* g, Bmp* in, Bmp* o
   u32 bpp = (in->pix >> 16) & 0xFF, wide = bpp == 16 || bpp == 48, bytes = in->sx * bpp / 8;
   if (threshold ? in->pix != MONO8 : bpp % 8 != 0) return 0;
   if (out != in) *out = *in;
-  i64 level = p ? p->tree.get("Threshold")->iv : 128, above = 0;
+  i64 level = threshold && p ? p->tree.get("Threshold")->iv : 128, above = 0;
   for (u32 y = 0; y < in->sy; y++) {
     u8* px = out->data.data() + y * out->line;
     for (u32 x = 0; x < bytes; x += wide ? 2 : 1) {
