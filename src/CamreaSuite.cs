@@ -83,7 +83,7 @@ public class CameraSuite {
   /// <param name="pixelType">GVSP_PIXEL_TYPES we want to get bits depth</param>
   /// <returns>bit count of each channel</returns>
   public static uint GvspGetBitsDepth(GVSP_PIXEL_TYPES pixelType) {
-    // Bayer, mono and RGB cases that share a depth are grouped so each group returns one
+    // Bayer, mono, RGB and YUV cases that share a depth are grouped so each group returns one
     // per-channel value.
     switch (pixelType) {
       case GVSP_PIXEL_TYPES.GVSP_PIX_BAYGR8:     ///< Bayer GR8.
@@ -108,6 +108,9 @@ public class CameraSuite {
       case GVSP_PIXEL_TYPES.GVSP_PIX_BGR8_PACKED:      ///< BGR 8.
       case GVSP_PIXEL_TYPES.GVSP_PIX_RGBA8_PACKED:     ///< RGBA 8.
       case GVSP_PIXEL_TYPES.GVSP_PIX_BGRA8_PACKED:     ///< BGRA 8.
+      case GVSP_PIXEL_TYPES.GVSP_PIX_YUV411_PACKED:    ///< YUV 411.
+      case GVSP_PIXEL_TYPES.GVSP_PIX_YUV422_PACKED:    ///< YUV 422.
+      case GVSP_PIXEL_TYPES.GVSP_PIX_YUV444_PACKED:    ///< YUV 444.
         return 8;
       case GVSP_PIXEL_TYPES.GVSP_PIX_RGB10V1_PACKED:   ///< RGB 10 V1.
       case GVSP_PIXEL_TYPES.GVSP_PIX_RGB10V2_PACKED:   ///< RGB 10 V2.

@@ -74,6 +74,7 @@ public class RuntimeTests : Runtime {
     Assert.Equal(10u, CameraSuite.GvspGetBitsDepth(GVSP_PIXEL_TYPES.GVSP_PIX_MONO10_PACKED));
     Assert.Equal(12u, CameraSuite.GvspGetBitsDepth(GVSP_PIXEL_TYPES.GVSP_PIX_RGB12_PACKED));
     Assert.Equal(8u, CameraSuite.GvspGetBitsDepth(GVSP_PIXEL_TYPES.GVSP_PIX_BGRA8_PACKED));
+    Assert.Equal(8u, CameraSuite.GvspGetBitsDepth(GVSP_PIXEL_TYPES.GVSP_PIX_YUV422_PACKED));
     Assert.Equal(16u, CameraSuite.GvspGetBitsDepth(GVSP_PIXEL_TYPES.GVSP_PIX_RGB16_PLANAR + 1));
   }
 }
