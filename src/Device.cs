@@ -149,15 +149,11 @@ public class IDevice : CHandleClassBase {
       m_h, regAddress, regValue, out status, maxWaitTime, (uint)flags);
   }
 
-  /// <summary>
-  /// The out variables are swapped relative to the full overload's names: sts receives errIndex and
-  /// stsIndex receives status. Both are discarded here, so this has no effect.
-  /// </summary>
   public virtual bool SetRegisterMulti(ushort count, uint[] regAddress, uint[] regValue) {
-    ushort sts;
-    uint stsIndex;
+    ushort errIndex;
+    uint status;
     return SetRegisterMulti(count, regAddress, regValue,
-      out sts, out stsIndex, 0.0, GVCP_FLAGS.ACK_BIT);
+      out errIndex, out status, 0.0, GVCP_FLAGS.ACK_BIT);
   }
 
   /// <summary>
@@ -193,10 +189,10 @@ public class IDevice : CHandleClassBase {
   }
 
   public virtual bool GetRegisterMulti(ushort count, uint[] regAddress, uint[] regValue) {
-    ushort sts;
-    uint stsIndex;
+    ushort errIndex;
+    uint status;
     return GetRegisterMulti(count, regAddress, regValue,
-      out sts, out stsIndex, 0.0, GVCP_FLAGS.ACK_BIT);
+      out errIndex, out status, 0.0, GVCP_FLAGS.ACK_BIT);
   }
 
   public virtual bool GetRegisterMulti(
