@@ -303,19 +303,19 @@ public class IDevice : CHandleClassBase {
   /// check the return value first.
   /// </summary>
   public virtual bool GetImageInfo(ref IImageInfo imageInfo, int channelNumber = 0) {
-    IntPtr intPtr1 = new IntPtr();
+    IntPtr hImageInfo = IntPtr.Zero;
     bool result;
 
     if (channelNumber == 0) {
-      result = CameraSuitePINVOKE.velbetro_IDevice_GetImageInfo(m_h, ref intPtr1);
+      result = CameraSuitePINVOKE.velbetro_IDevice_GetImageInfo(m_h, ref hImageInfo);
     } else {
-      result = CameraSuitePINVOKE.velbetro_IDevice_GetImageInfoFromChannel(m_h, ref intPtr1, channelNumber);
+      result = CameraSuitePINVOKE.velbetro_IDevice_GetImageInfoFromChannel(m_h, ref hImageInfo, channelNumber);
     }
 
     if (imageInfo == null) {
       imageInfo = new IImageInfo();
     }
-    imageInfo.SetHandle(intPtr1);
+    imageInfo.SetHandle(hImageInfo);
 
     return result;
   }

@@ -29,12 +29,12 @@ public class IAlgorithm : CHandleClassBase {
   /// the native call fails, so check the return value before using it.
   /// </summary>
   public virtual bool CreateParams(ref IParams paramsArg) {
-    IntPtr intPtr1 = new IntPtr();
-    bool result = CameraSuitePINVOKE.velbetro_IAlgorithm_CreateParams(m_h, ref intPtr1);
+    IntPtr hParams = IntPtr.Zero;
+    bool result = CameraSuitePINVOKE.velbetro_IAlgorithm_CreateParams(m_h, ref hParams);
     if (paramsArg == null) {
       paramsArg = new IParams(System.IntPtr.Zero);
     }
-    paramsArg.SetHandle(intPtr1);
+    paramsArg.SetHandle(hParams);
     return result;
   }
 
@@ -47,12 +47,12 @@ public class IAlgorithm : CHandleClassBase {
   /// whether or not creation succeeded.
   /// </summary>
   public virtual bool CreateResults(ref IResults results) {
-    IntPtr intPtr1 = new IntPtr();
-    bool result = CameraSuitePINVOKE.velbetro_IAlgorithm_CreateResults(m_h, ref intPtr1);
+    IntPtr hResults = IntPtr.Zero;
+    bool result = CameraSuitePINVOKE.velbetro_IAlgorithm_CreateResults(m_h, ref hResults);
     if (results == null) {
       results = new IResults(System.IntPtr.Zero);
     }
-    results.SetHandle(intPtr1);
+    results.SetHandle(hResults);
     return result;
   }
 

@@ -16,8 +16,7 @@ public class IImageProcAPI : CHandleClassBase {
   /// handle.
   /// </summary>
   public virtual void CreateBitmap(ref IImageBitmap image) {
-    IntPtr refhImgBitmap;
-    refhImgBitmap = IntPtr.Zero;
+    IntPtr refhImgBitmap = IntPtr.Zero;
     CameraSuitePINVOKE.velbetro_IImageProcAPI_CreateBitmap(m_h, ref refhImgBitmap);
     if (image == null) {
       image = new IImageBitmap();

@@ -20,8 +20,7 @@ public class IParams : INodeTree {
   /// </summary>
   public override void SetHandle(IntPtr h) {
     m_hParams = h;
-    IntPtr refh;
-    refh = IntPtr.Zero;
+    IntPtr refh = IntPtr.Zero;
     CameraSuitePINVOKE.velbetro_IParams_GetINodeTreeHandle(m_hParams, ref refh);
     base.SetHandle(refh);
   }

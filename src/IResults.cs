@@ -16,8 +16,7 @@ public class IResults : INodeTree {
   /// </summary>
   public override void SetHandle(IntPtr h) {
     m_hResults = h;
-    IntPtr refh;
-    refh = IntPtr.Zero;
+    IntPtr refh = IntPtr.Zero;
     CameraSuitePINVOKE.velbetro_IResults_GetINodeTreeHandle(m_hResults, ref refh);
     base.SetHandle(refh);
   }
