@@ -451,13 +451,10 @@ public class IDevice : CHandleClassBase {
     bool isOk = CameraSuitePINVOKE.velbetro_IDevice_GetEnumNodeValuesList(m_h, nodeName, out strBuf, out listSize);
 
     if (isOk) {
-      IntPtr entryPtr;
-      int i;
-
       nodeValuesList = new string[listSize];
 
-      for (i = 0; i < (long)listSize; i++) {
-        entryPtr = Marshal.ReadIntPtr(strBuf, i * IntPtr.Size);
+      for (int i = 0; i < listSize; i++) {
+        IntPtr entryPtr = Marshal.ReadIntPtr(strBuf, i * IntPtr.Size);
         nodeValuesList[i] = Marshal.PtrToStringAnsi(entryPtr);
       }
     } else {
@@ -477,12 +474,9 @@ public class IDevice : CHandleClassBase {
     bool isOk = CameraSuitePINVOKE.velbetro_IDevice_GetEnumNodeEntriesList(m_h, nodeName, out entries, out size);
     entriesList = new INode[size];
 
-    IntPtr entryPtr;
-    int i;
-
     // Each pointer read here becomes its own INode wrapper around the native entry handle.
-    for (i = 0; i < (long)size; i++) {
-      entryPtr = Marshal.ReadIntPtr(entries, i * IntPtr.Size);
+    for (int i = 0; i < size; i++) {
+      IntPtr entryPtr = Marshal.ReadIntPtr(entries, i * IntPtr.Size);
       entriesList[i] = new INode(entryPtr);
     }
 
@@ -521,8 +515,7 @@ public class IDevice : CHandleClassBase {
   }
 
   public virtual INode GetStatisticsNode(string nodeName) {
-    IntPtr nodePtr = CameraSuitePINVOKE.velbetro_IDevice_GetStatisticsNode(m_h, nodeName);
-    return new velbetro.INode(nodePtr);
+    return new velbetro.INode(CameraSuitePINVOKE.velbetro_IDevice_GetStatisticsNode(m_h, nodeName));
   }
 
   public virtual INode GetRootStatisticsNode() {

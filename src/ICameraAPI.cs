@@ -111,7 +111,7 @@ public class ICameraAPI : CHandleClassBase {
   /// it.
   /// </summary>
   public virtual bool UnregisterCallback(ICallbackEvent callbackHandler) {
-    if((object)m_callbackHandler == (object)callbackHandler) {
+    if(m_callbackHandler == callbackHandler) {
       m_callbackHandler = null;
       return CameraSuitePINVOKE.velbetro_ICameraAPI_UnregisterCallback(m_h, m_callbackFunction);
     }

@@ -13,8 +13,7 @@ public class INode : CHandleClassBase {
   public virtual ACCESS_MODE GetAccessMode() {
     // The cast does not check the range, so an unknown native value passes through as an
     // undeclared ACCESS_MODE.
-    ACCESS_MODE ret = (ACCESS_MODE)CameraSuitePINVOKE.velbetro_INode_GetAccessMode(m_h);
-    return ret;
+    return (ACCESS_MODE)CameraSuitePINVOKE.velbetro_INode_GetAccessMode(m_h);
   }
 
   public virtual bool IsWritable() {
@@ -55,13 +54,11 @@ public class INode : CHandleClassBase {
   }
 
   public virtual NAMESPACE GetNameSpace() {
-    NAMESPACE ret = (NAMESPACE)CameraSuitePINVOKE.velbetro_INode_GetNameSpace(m_h);
-    return ret;
+    return (NAMESPACE)CameraSuitePINVOKE.velbetro_INode_GetNameSpace(m_h);
   }
 
   public virtual VISIBILITY GetVisibility() {
-    VISIBILITY ret = (VISIBILITY)CameraSuitePINVOKE.velbetro_INode_GetVisibility(m_h);
-    return ret;
+    return (VISIBILITY)CameraSuitePINVOKE.velbetro_INode_GetVisibility(m_h);
   }
 
   public virtual void InvalidateNode() {
@@ -73,8 +70,7 @@ public class INode : CHandleClassBase {
   }
 
   public virtual CACHING_MODE GetCachingMode() {
-    CACHING_MODE ret = (CACHING_MODE)CameraSuitePINVOKE.velbetro_INode_GetCachingMode(m_h);
-    return ret;
+    return (CACHING_MODE)CameraSuitePINVOKE.velbetro_INode_GetCachingMode(m_h);
   }
 
   public virtual long GetPollingTime() {
@@ -82,23 +78,19 @@ public class INode : CHandleClassBase {
   }
 
   public virtual string GetToolTip() {
-    IntPtr strPtr = CameraSuitePINVOKE.velbetro_INode_GetToolTip(m_h);
-    return Marshal.PtrToStringAnsi(strPtr);
+    return Marshal.PtrToStringAnsi(CameraSuitePINVOKE.velbetro_INode_GetToolTip(m_h));
   }
 
   public virtual string GetDescription() {
-    IntPtr strPtr = CameraSuitePINVOKE.velbetro_INode_GetDescription(m_h);
-    return Marshal.PtrToStringAnsi(strPtr);
+    return Marshal.PtrToStringAnsi(CameraSuitePINVOKE.velbetro_INode_GetDescription(m_h));
   }
 
   public virtual string GetDisplayName() {
-    IntPtr strPtr = CameraSuitePINVOKE.velbetro_INode_GetDisplayName(m_h);
-    return Marshal.PtrToStringAnsi(strPtr);
+    return Marshal.PtrToStringAnsi(CameraSuitePINVOKE.velbetro_INode_GetDisplayName(m_h));
   }
 
   public virtual string GetEventID() {
-    IntPtr strPtr = CameraSuitePINVOKE.velbetro_INode_GetEventID(m_h);
-    return Marshal.PtrToStringAnsi(strPtr);
+    return Marshal.PtrToStringAnsi(CameraSuitePINVOKE.velbetro_INode_GetEventID(m_h));
   }
 
   public virtual bool IsStreamable() {
@@ -154,8 +146,7 @@ public class INode : CHandleClassBase {
   }
 
   public virtual NODE_TYPES GetNodeType() {
-    NODE_TYPES ret = (NODE_TYPES)CameraSuitePINVOKE.velbetro_INode_GetNodeType(m_h);
-    return ret;
+    return (NODE_TYPES)CameraSuitePINVOKE.velbetro_INode_GetNodeType(m_h);
   }
 
   public virtual void GetSubFeatures(out INode[] featureList) {

@@ -14,13 +14,11 @@ public class INodeTree : CHandleClassBase {
   /// Always returns a wrapper, even when no node by that name exists.
   /// </summary>
   public virtual INode GetNode(string nodeName) {
-    IntPtr cPtr = CameraSuitePINVOKE.velbetro_INodeTree_GetNode(m_h, nodeName);
-    return new INode(cPtr);
+    return new INode(CameraSuitePINVOKE.velbetro_INodeTree_GetNode(m_h, nodeName));
   }
 
   public virtual INode GetRootNode() {
-    IntPtr cPtr = CameraSuitePINVOKE.velbetro_INodeTree_GetRootNode(m_h);
-    return new INode(cPtr);
+    return new INode(CameraSuitePINVOKE.velbetro_INodeTree_GetRootNode(m_h));
   }
 
   /// <summary>
