@@ -60,7 +60,8 @@ public class CameraSuite {
   public static uint GvspGetBitsPerPixel(GVSP_PIXEL_TYPES pixelType) {
     // Bits 16-23 of the pixel type code hold the pixel size, so the mask and shift pick out that
     // byte; a code of 0x01080001 gives (0x01080001 & 0x00FF0000) >> 16 = 8.
-    return ((uint)pixelType & 0x00FF0000u) >> 16;
+    return ((uint)pixelType & (uint)GVSP_PIXEL_TYPES_DEFS.GVSP_PIX_EFFECTIVE_PIXEL_SIZE_MASK) >>
+      (int)GVSP_PIXEL_TYPES_DEFS.GVSP_PIX_EFFECTIVE_PIXEL_SIZE_SHIFT;
   }
 
   /// <summary>
@@ -71,7 +72,7 @@ public class CameraSuite {
   public static bool IsMonoPixelType(UInt32 pixelType) {
     // Only the low 16 bits are compared, so the upper bits carrying color flag and pixel size play
     // no part; 0x01080001 gives 1 and counts as mono.
-    uint nType = pixelType & 0x0000FFFFu;
+    uint nType = pixelType & (uint)GVSP_PIXEL_TYPES_DEFS.GVSP_PIX_ID_MASK;
     // Mono means a low-word id from 1 through 7 inclusive; zero and anything above 7 return false.
     return (nType >= 1u) &&
       (nType <= 7u);

@@ -22,11 +22,12 @@ public class ICameraAPI : CHandleClassBase {
   }
 
   /// <summary>
-  /// The default flags value of 17 is forwarded unchanged to the native search.
+  /// The default flags, ACK_BIT | DISCOVERY_ALLOW_BROADCAST, are forwarded unchanged to the native
+  /// search.
   /// </summary>
   public virtual void FindAllDevices(
     double maxWaitTime,
-    byte flags = 17,
+    byte flags = (byte)(GVCP_FLAGS.ACK_BIT | GVCP_FLAGS.DISCOVERY_ALLOW_BROADCAST),
     DEVICE_TYPE deviceType = DEVICE_TYPE.DEVICE_ANY) {
     CameraSuitePINVOKE.velbetro_ICameraAPI_FindAllDevices(m_h, maxWaitTime, flags, deviceType);
   }
