@@ -361,7 +361,7 @@ public class IDevice : CHandleClassBase {
   }
 
   public virtual INode GetNode(string nodeName) {
-    return new velbetro.INode(CameraSuitePINVOKE.velbetro_IDevice_GetNode(m_h, nodeName));
+    return new INode(CameraSuitePINVOKE.velbetro_IDevice_GetNode(m_h, nodeName));
   }
 
   public virtual INode GetRootNode() {
@@ -515,7 +515,7 @@ public class IDevice : CHandleClassBase {
   }
 
   public virtual INode GetStatisticsNode(string nodeName) {
-    return new velbetro.INode(CameraSuitePINVOKE.velbetro_IDevice_GetStatisticsNode(m_h, nodeName));
+    return new INode(CameraSuitePINVOKE.velbetro_IDevice_GetStatisticsNode(m_h, nodeName));
   }
 
   public virtual INode GetRootStatisticsNode() {

@@ -10,7 +10,7 @@ using System.Runtime.InteropServices;
 public class IAlgorithm : CHandleClassBase {
   public IAlgorithm(IntPtr h) : base(h) {
   }
-  public IAlgorithm() : this(default(System.IntPtr)) {
+  public IAlgorithm() : this(IntPtr.Zero) {
   }
   public virtual string GetName() {
     return Marshal.PtrToStringAnsi(CameraSuitePINVOKE.velbetro_IAlgorithm_GetName(m_h));
@@ -32,7 +32,7 @@ public class IAlgorithm : CHandleClassBase {
     IntPtr hParams = IntPtr.Zero;
     bool result = CameraSuitePINVOKE.velbetro_IAlgorithm_CreateParams(m_h, ref hParams);
     if (paramsArg == null) {
-      paramsArg = new IParams(System.IntPtr.Zero);
+      paramsArg = new IParams(IntPtr.Zero);
     }
     paramsArg.SetHandle(hParams);
     return result;
@@ -50,7 +50,7 @@ public class IAlgorithm : CHandleClassBase {
     IntPtr hResults = IntPtr.Zero;
     bool result = CameraSuitePINVOKE.velbetro_IAlgorithm_CreateResults(m_h, ref hResults);
     if (results == null) {
-      results = new IResults(System.IntPtr.Zero);
+      results = new IResults(IntPtr.Zero);
     }
     results.SetHandle(hResults);
     return result;

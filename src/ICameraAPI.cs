@@ -14,7 +14,7 @@ public class ICameraAPI : CHandleClassBase {
   private ICallbackEvent_Function m_callbackFunction;
 
   public ICameraAPI(IntPtr h) : base(h) {
-    m_callbackFunction = new velbetro.ICallbackEvent_Function(this.CallbackFunction);
+    m_callbackFunction = new ICallbackEvent_Function(CallbackFunction);
   }
 
   public virtual void FindGevDevice(uint ipAddress, double maxWaitTime) {
@@ -127,25 +127,25 @@ public class ICameraAPI : CHandleClassBase {
     IntPtr hApi,
     IntPtr hDevice,
     uint type,
-    ref velbetro.CallbackInfo info) {
+    ref CallbackInfo info) {
     if(m_callbackHandler != null) {
       CALLBACK_TYPES callbackType = (CALLBACK_TYPES)type;
       switch(callbackType) {
         case CALLBACK_TYPES.CONNECT:
-          m_callbackHandler.OnConnect(new velbetro.IDevice(hDevice));
+          m_callbackHandler.OnConnect(new IDevice(hDevice));
           break;
         case CALLBACK_TYPES.DISCONNECT:
-          m_callbackHandler.OnDisconnect(new velbetro.IDevice(hDevice));
+          m_callbackHandler.OnDisconnect(new IDevice(hDevice));
           break;
         case CALLBACK_TYPES.LOG:
-          velbetro.EventMessage msg = new velbetro.EventMessage();
+          EventMessage msg = new EventMessage();
           msg.priority = (EM_PRIORITY)info.priority;
           msg.timestamp = info.timestamp;
           msg.messageType = (EM_TYPE)info.messageType;
           msg.messageCode = info.messageCode;
           msg.messageString = Marshal.PtrToStringAnsi(info.messageString);
 
-          m_callbackHandler.OnLog(new velbetro.IDevice(hDevice), msg);
+          m_callbackHandler.OnLog(new IDevice(hDevice), msg);
           break;
       }
     }
@@ -191,14 +191,14 @@ public class ICameraAPI : CHandleClassBase {
   }
 
   public virtual INode GetApiParametersNode(string nodeName) {
-    return new velbetro.INode(CameraSuitePINVOKE.velbetro_ICameraAPI_GetApiParametersNode(m_h, nodeName));
+    return new INode(CameraSuitePINVOKE.velbetro_ICameraAPI_GetApiParametersNode(m_h, nodeName));
   }
   public virtual INode GetApiRootParametersNode() {
-  return new INode(CameraSuitePINVOKE.velbetro_ICameraAPI_GetApiRootParametersNode(m_h));
+    return new INode(CameraSuitePINVOKE.velbetro_ICameraAPI_GetApiRootParametersNode(m_h));
   }
 
-	public virtual void velbetro_ICameraAPI_DeleteU3VDevice(IntPtr hDevice) {
-	 CameraSuitePINVOKE.velbetro_ICameraAPI_DeleteU3VDevice(m_h, hDevice);
-	}
+  public virtual void velbetro_ICameraAPI_DeleteU3VDevice(IntPtr hDevice) {
+    CameraSuitePINVOKE.velbetro_ICameraAPI_DeleteU3VDevice(m_h, hDevice);
+  }
 }
 }; // end namespace velbetro
