@@ -121,6 +121,9 @@ struct Api {
 };
 static Api* api;
 
+// Bits per pixel of a GVSP pixel type: bits 16-23 of its code.
+static u32 bitsPerPixel(u32 pix) { return (pix >> 16) & 0xFF; }
+
 static i64 nowUs() {
   return chrono::duration_cast<chrono::microseconds>(chrono::system_clock::now().time_since_epoch()).count();
 }
@@ -679,7 +682,7 @@ static i64& stat(Dev* d, const char* s) { return d->stats.get(s)->iv; }
 // Makes the camera's next frame on channel ch and queues it; returns whether it was queued.
 static int capture(Dev* d, int ch) {
   u32 id = d->nextId++, w = d->node("Width")->iv, h = d->node("Height")->iv, pix = d->node("PixelFormat")->iv;
-  u32 bpp = (pix >> 16) & 0xFF, bytes = bpp / 8, line = w * bpp / 8;
+  u32 bpp = bitsPerPixel(pix), bytes = bpp / 8, line = w * bpp / 8;
   stat(d, "ImagesReceived")++;
   u8* data = nullptr;
   if (d->user) {
@@ -842,7 +845,7 @@ EXP void velbetro_IImageProcAPI_DestroyBitmap(Img* a, Bmp* b) {
   if (a && a->bmps.erase(b)) delete b;
 }
 EXP int velbetro_IImageBitmap_Resize(Bmp* b, u32 pix, u32 sx, u32 sy, u32 px, u32 py) {
-  u32 bpp = (pix >> 16) & 0xFF;
+  u32 bpp = bitsPerPixel(pix);
   if (!b || !sx || !sy || !bpp) return 0;
   *b = Bmp{pix, sx, sy, px, py, sx * bpp / 8 + px, {}};
   b->data.assign((size_t)b->line * sy + py, 0);
@@ -905,7 +908,7 @@ EXP int velbetro_IImageProcAPI_ExecuteAlgorithm(Img* a, Algo* g, Bmp* in, Bmp* o
   if (!a || !g || !in || !out || in->data.empty()) return 0;
   if ((p && (p->alg != g || p->results)) || (r && (r->alg != g || !r->results))) return 0;
   bool threshold = g->name == "Threshold";
-  u32 bpp = (in->pix >> 16) & 0xFF, wide = bpp == 16 || bpp == 48, bytes = in->sx * bpp / 8;
+  u32 bpp = bitsPerPixel(in->pix), wide = bpp == 16 || bpp == 48, bytes = in->sx * bpp / 8;
   if (threshold ? in->pix != MONO8 : bpp % 8 != 0) return 0;
   if (out != in) *out = *in;
   i64 level = threshold && p ? p->tree.get("Threshold")->iv : 128, above = 0;
